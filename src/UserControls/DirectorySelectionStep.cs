@@ -205,7 +205,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// <summary>
 		/// Restores both paths as plain text; they are checked only in Validate.
 		/// </summary>
-		public override void LoadState(WizardStepState state)
+		public override void LoadState(ResizerSettings state)
 		{
 			this.tbSourceDirectoryName.Text = state.SourceDirectory;
 			this.tbDestinationDirectoryName.Text = state.DestinationDirectory;

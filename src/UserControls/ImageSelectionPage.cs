@@ -183,10 +183,10 @@ namespace pelbeDex.Apps.Resizer.UserControls
 
 
 		/// <summary>
-		/// Refuses to leave the step with nothing ticked. Otherwise it replaces enteredImages with
+		/// Refuses to leave the step with nothing ticked. Otherwise it replaces ResizedImages with
 		/// the full paths of the checked items, in list order.
 		/// </summary>
-		public override bool validateData()
+		public override bool Validate()
 		{
 			if(lvImages.CheckedItems.Count == 0)
 			{
@@ -196,11 +196,11 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			else
 			{
 				//Store Data
-				progressManager.enteredImages.Clear(); 
+				progressManager.ResizedImages.Clear(); 
 				// Tag holds the full path set when the item was built; Text holds only the file
 				// name.
 				foreach(ListViewItem item in lvImages.CheckedItems)
-					progressManager.enteredImages.Add((string)item.Tag);
+					progressManager.ResizedImages.Add((string)item.Tag);
 			}
 			return true;
 		}
@@ -335,7 +335,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				this.btnNext.Enabled = false;
 				this.lblMessage.Visible = true;
 				//Get a list of all the files in the source directory.
-				string[] files = Directory.GetFiles(this.progressManager.sourcePath);
+				string[] files = Directory.GetFiles(this.progressManager.SourceDirectory);
 				alImages = new ArrayList();
 				this.progressBar.Visible = true;
 				this.progressBar.Value = 0;

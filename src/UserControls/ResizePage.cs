@@ -206,11 +206,11 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			{
 				//Set up the information in the Overall Progress Bars to show progress.
 				pbOverallStatus.Minimum = 0;
-				pbOverallStatus.Maximum = progressManager.enteredImages.Count;
+				pbOverallStatus.Maximum = progressManager.ResizedImages.Count;
 				pbOverallStatus.Value = 0;
-				this.lblOverallResizeStatus.Text = "Overall Image Status: 0 of " + this.progressManager.enteredImages.Count.ToString();
+				this.lblOverallResizeStatus.Text = "Overall Image Status: 0 of " + this.progressManager.ResizedImages.Count.ToString();
 				//Go through the selected icons that were entered.
-				foreach(string fileName in this.progressManager.enteredImages)
+				foreach(string fileName in this.progressManager.ResizedImages)
 				{
 					FileInfo fi = new FileInfo(fileName);
 					//Set up the values for the Current Progress Bars.
@@ -228,7 +228,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					// Step 1 (7%). ScaleImage then takes steps 2 to 10 (13% to 67%) before control
 					// returns here.
 					this.pbCurrentStatus.Value++;
-					Image imgResized = ScaleImage(imgActual,this.progressManager.desiredDimensions.Width, this.progressManager.desiredDimensions.Height);
+					Image imgResized = ScaleImage(imgActual,this.progressManager.ResizeToSize.Width, this.progressManager.ResizeToSize.Height);
 					this.lblCurrentStatus.Text = "Current Image Status: 73%";
 					this.pbCurrentStatus.Value++;
 					imgActual.Dispose();
@@ -264,19 +264,19 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					this.pbCurrentStatus.Value++;
 
 					//Write the file out to the destination directory
-					if (this.progressManager.chkAppendName)
+					if (!String.IsNullOrEmpty(this.progressManager.NamingConvention))
 					{
 						paramindex++;
 						// Names the output postfix-counter plus the original extension. For
 						// example, with postfix "x", the third saved "a.png" becomes "x-3.png" in
 						// the destination folder.
-						imgResized.Save(this.progressManager.destinationPath + @"\" + this.progressManager.hidPostFix + "-" + this.paramindex.ToString() +  fi.Extension, imageFormat);
+						imgResized.Save(this.progressManager.DestinationDirectory + @"\" + this.progressManager.NamingConvention + "-" + this.paramindex.ToString() +  fi.Extension, imageFormat);
 					}
 					else
 					{
 						// Keeps the source file name, so a file of the same name in the
 						// destination is replaced.
-						imgResized.Save(this.progressManager.destinationPath + @"\" + fi.Name, imageFormat);
+						imgResized.Save(this.progressManager.DestinationDirectory + @"\" + fi.Name, imageFormat);
 					}
 					this.lblCurrentStatus.Text = "Current Image Status: 93%";
 					this.pbCurrentStatus.Value++;
@@ -286,7 +286,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					this.lblCurrentStatus.Text = "Current Image Status: 100%";
 					this.pbCurrentStatus.Value++;
 					pbOverallStatus.Value++;
-					this.lblOverallResizeStatus.Text = "Overall Image Status: " + pbOverallStatus.Value.ToString() + " of " + this.progressManager.enteredImages.Count.ToString();
+					this.lblOverallResizeStatus.Text = "Overall Image Status: " + pbOverallStatus.Value.ToString() + " of " + this.progressManager.ResizedImages.Count.ToString();
 				}
 			}
 			catch
@@ -298,10 +298,10 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			this.btnNext.Enabled = true;
 			this.btnCancel.Text = "Close";
 
-			if (MessageBox.Show(this, "Successfully resized " + this.progressManager.enteredImages.Count.ToString() + " images. Would you like to open the folder where the images are located?", "Resize Successful", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
+			if (MessageBox.Show(this, "Successfully resized " + this.progressManager.ResizedImages.Count.ToString() + " images. Would you like to open the folder where the images are located?", "Resize Successful", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
 			{
 				// Passing a folder path to Process.Start opens it in the shell.
-				Process.Start(this.progressManager.destinationPath);
+				Process.Start(this.progressManager.DestinationDirectory);
 			}
 		}
 

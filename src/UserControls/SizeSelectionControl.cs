@@ -319,7 +319,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		}
 
 		// This method is raised during the validation step of the wizard
-		public override bool OnValidate()
+		public override bool Validate()
 		{
 			// The convention is checked only while naming is enabled; the box is disabled and
 			// ignored otherwise.

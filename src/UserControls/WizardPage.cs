@@ -134,9 +134,17 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// <summary>
 		/// The base page has no state to load.
 		/// </summary>
-		public virtual void LoadState(WizardStepState state)
+		public virtual void LoadState(ResizerSettings state)
 		{
 			
+		}
+
+		/// <summary>
+		/// Called by the wizard when the step is shown after Next; the base page has nothing to start.
+		/// </summary>
+		public virtual void StartStep(ResizerSettings settings)
+		{
+
 		}
 
 		/// <summary>
