@@ -30,6 +30,16 @@ namespace pelbeDex.Apps.Resizer
 		private string _NamingConvention;
 
 		/// <summary>
+		/// Starts with an empty image list and the two folders saved by the last run
+		/// </summary>
+		public ResizerSettings()
+		{
+			_ResizedImages = new ArrayList();
+			_SourceDirectory = ReadRegSetting("SourceDirectory");
+			_DestinationDirectory = ReadRegSetting("DestinationDirectory");
+		}
+
+		/// <summary>
 		/// Gets or sets the last visited directory
 		/// </summary>
 		public string SourceDirectory
