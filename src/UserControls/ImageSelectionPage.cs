@@ -176,6 +176,9 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			// LoadImageList treats index 0 as "thumbnail not loaded yet", so the list is cleared
 			// first to put it there.
 			imageList.Images.Add(new Bitmap(Assembly.GetExecutingAssembly().GetManifestResourceStream("pelbeDex.Apps.Resizer.Images.Picture8060.png")));
+			// The list makes its own copy of an added image only once its handle exists, so the
+			// handle is made before LoadImageList adds and disposes the thumbnails.
+			IntPtr imageListHandle = imageList.Handle;
 			lvImages.Items.Clear();
 			threadIntializeControl = new Thread(new ThreadStart(threadIntializeControl_DoWork));
 			threadIntializeControl.Start();
