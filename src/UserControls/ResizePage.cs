@@ -270,13 +270,13 @@ namespace pelbeDex.Apps.Resizer.UserControls
 						// Names the output postfix-counter plus the original extension. For
 						// example, with postfix "x", the third saved "a.png" becomes "x-3.png" in
 						// the destination folder.
-						imgResized.Save(this.progressManager.DestinationDirectory + @"\" + this.progressManager.NamingConvention + "-" + this.paramindex.ToString() +  fi.Extension, imageFormat);
+						imgResized.Save(Path.Combine(this.progressManager.DestinationDirectory, this.progressManager.NamingConvention + "-" + this.paramindex.ToString() +  fi.Extension), imageFormat);
 					}
 					else
 					{
 						// Keeps the source file name, so a file of the same name in the
 						// destination is replaced.
-						imgResized.Save(this.progressManager.DestinationDirectory + @"\" + fi.Name, imageFormat);
+						imgResized.Save(Path.Combine(this.progressManager.DestinationDirectory, fi.Name), imageFormat);
 					}
 					this.lblCurrentStatus.Text = "Current Image Status: 93%";
 					this.pbCurrentStatus.Value++;
@@ -369,8 +369,10 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			this.pbCurrentStatus.Value++;
 			
 
-			// Copies the source DPI so the output carries the same resolution metadata.
-			bmPhoto.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+			// Copies the source DPI so the output carries the same resolution metadata. A source
+			// with no resolution, reported as 0, keeps the new bitmap's own.
+			if(image.HorizontalResolution > 0 && image.VerticalResolution > 0)
+				bmPhoto.SetResolution(image.HorizontalResolution, image.VerticalResolution);
 
 			//Update the progeress bar
 			this.lblCurrentStatus.Text = "Current Image Status: 40%";
