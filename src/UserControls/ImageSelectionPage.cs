@@ -237,7 +237,8 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		}
 
 		/// <summary>
-		/// Loads the Image list. Can only be called from the worker thread.
+		/// Loads the Image list. Can only be called from the worker thread, which hands each change
+		/// of the controls to the thread that made them.
 		/// </summary>
 		/// <param name="imageLists">The list view items whose thumbnails are added to the image list control.</param>
 		private void LoadImageList(ArrayList imageLists)
@@ -260,18 +261,22 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		
 						// Load the image
 						Image image = Image.FromFile((string)item.Tag);
-						// The image list keeps its own copy scaled to its 80x60 ImageSize, which
-						// is why the decoded source can be disposed right after.
-						imageIndex = this.imageList.Images.Add(image, transparent);
-						image.Dispose();
+						// The list and its images are changed on the thread that made them.
+						this.Invoke((MethodInvoker)delegate
+						{
+							// The image list keeps its own copy scaled to its 80x60 ImageSize, which
+							// is why the decoded source can be disposed right after.
+							imageIndex = this.imageList.Images.Add(image, transparent);
+							image.Dispose();
 		
-						// Store the image index
-						item.ImageIndex = imageIndex;
+							// Store the image index
+							item.ImageIndex = imageIndex;
+						});
 					}
 					catch(OutOfMemoryException) 
 					{
 						// Remove broken images from the list.
-						this.lvImages.Items.Remove(item);
+						this.Invoke((MethodInvoker)delegate { this.lvImages.Items.Remove(item); });
 					}
 					catch
 					{
@@ -280,11 +285,11 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				}
 
 				// Increment the progress bar.
-				this.progressBar.Value++;
+				this.Invoke((MethodInvoker)delegate { this.progressBar.Value++; });
 			}
 
 			// Hide the progress bar.
-			this.progressBar.Visible = false;
+			this.Invoke((MethodInvoker)delegate { this.progressBar.Visible = false; });
 		}
 
 
@@ -326,6 +331,14 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// </summary>
 		private void threadIntializeControl_DoWork()
 		{
+			// Mono's controls are not safe to change from another thread, so the scan, which
+			// fills the list, runs on the thread that made them.
+			if(this.InvokeRequired)
+			{
+				this.Invoke(new ThreadStart(threadIntializeControl_DoWork));
+				return;
+			}
+
 			//Boolean to determine if we have found images or not
 			bool imagesFound =false;
 			try

@@ -204,36 +204,39 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		{
 			try
 			{
-				//Set up the information in the Overall Progress Bars to show progress.
-				pbOverallStatus.Minimum = 0;
-				pbOverallStatus.Maximum = progressManager.ResizedImages.Count;
-				pbOverallStatus.Value = 0;
-				this.lblOverallResizeStatus.Text = "Overall Image Status: 0 of " + this.progressManager.ResizedImages.Count.ToString();
+				this.Invoke((MethodInvoker)delegate
+				{
+					//Set up the information in the Overall Progress Bars to show progress.
+					pbOverallStatus.Minimum = 0;
+					pbOverallStatus.Maximum = progressManager.ResizedImages.Count;
+					pbOverallStatus.Value = 0;
+					this.lblOverallResizeStatus.Text = "Overall Image Status: 0 of " + this.progressManager.ResizedImages.Count.ToString();
+				});
 				//Go through the selected icons that were entered.
 				foreach(string fileName in this.progressManager.ResizedImages)
 				{
 					FileInfo fi = new FileInfo(fileName);
-					//Set up the values for the Current Progress Bars.
-					pbCurrentStatus.Minimum = 0;
-					// Matches the 15 Value++ calls made per image: 6 here and 9 inside ScaleImage.
-					// Each percent label is steps/15, e.g. step 11 is 11/15, about 73%.
-					pbCurrentStatus.Maximum = 15;
-					pbCurrentStatus.Value = 0;
-					this.lblCurrentStatus.Text = "Current Image Status: 0%";
-					this.lblCurrentlyResizing.Text = fi.Name;
+					this.Invoke((MethodInvoker)delegate
+					{
+						//Set up the values for the Current Progress Bars.
+						pbCurrentStatus.Minimum = 0;
+						// Matches the 15 Value++ calls made per image: 6 here and 9 inside ScaleImage.
+						// Each percent label is steps/15, e.g. step 11 is 11/15, about 73%.
+						pbCurrentStatus.Maximum = 15;
+						pbCurrentStatus.Value = 0;
+						this.lblCurrentStatus.Text = "Current Image Status: 0%";
+						this.lblCurrentlyResizing.Text = fi.Name;
+					});
 
 					//** Resize the image and store it in memory
 					Image imgActual = Image.FromFile(fi.FullName);
-					this.lblCurrentStatus.Text = "Current Image Status: 7%";
 					// Step 1 (7%). ScaleImage then takes steps 2 to 10 (13% to 67%) before control
 					// returns here.
-					this.pbCurrentStatus.Value++;
+					this.ShowStatus("Current Image Status: 7%");
 					Image imgResized = ScaleImage(imgActual,this.progressManager.ResizeToSize.Width, this.progressManager.ResizeToSize.Height);
-					this.lblCurrentStatus.Text = "Current Image Status: 73%";
-					this.pbCurrentStatus.Value++;
+					this.ShowStatus("Current Image Status: 73%");
 					imgActual.Dispose();
-					this.lblCurrentStatus.Text = "Current Image Status: 80%";
-					this.pbCurrentStatus.Value++;
+					this.ShowStatus("Current Image Status: 80%");
                
 					//**Determine the type of image we are saving :)
 					System.Drawing.Imaging.ImageFormat imageFormat = ImageFormat.Bmp;
@@ -260,8 +263,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 						default:
 							break;
 					}
-					this.lblCurrentStatus.Text = "Current Image Status: 87%";
-					this.pbCurrentStatus.Value++;
+					this.ShowStatus("Current Image Status: 87%");
 
 					//Write the file out to the destination directory
 					if (!String.IsNullOrEmpty(this.progressManager.NamingConvention))
@@ -278,15 +280,16 @@ namespace pelbeDex.Apps.Resizer.UserControls
 						// destination is replaced.
 						imgResized.Save(Path.Combine(this.progressManager.DestinationDirectory, fi.Name), imageFormat);
 					}
-					this.lblCurrentStatus.Text = "Current Image Status: 93%";
-					this.pbCurrentStatus.Value++;
+					this.ShowStatus("Current Image Status: 93%");
 
 					//Dispose of the image we have created.
 					imgResized.Dispose();
-					this.lblCurrentStatus.Text = "Current Image Status: 100%";
-					this.pbCurrentStatus.Value++;
-					pbOverallStatus.Value++;
-					this.lblOverallResizeStatus.Text = "Overall Image Status: " + pbOverallStatus.Value.ToString() + " of " + this.progressManager.ResizedImages.Count.ToString();
+					this.ShowStatus("Current Image Status: 100%");
+					this.Invoke((MethodInvoker)delegate
+					{
+						pbOverallStatus.Value++;
+						this.lblOverallResizeStatus.Text = "Overall Image Status: " + pbOverallStatus.Value.ToString() + " of " + this.progressManager.ResizedImages.Count.ToString();
+					});
 				}
 			}
 			catch
@@ -295,14 +298,31 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			}
 			// Reached only when every image was saved. A thrown exception skips enabling Next and
 			// the success prompt.
-			this.btnNext.Enabled = true;
-			this.btnCancel.Text = "Close";
-
-			if (MessageBox.Show(this, "Successfully resized " + this.progressManager.ResizedImages.Count.ToString() + " images. Would you like to open the folder where the images are located?", "Resize Successful", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
+			this.Invoke((MethodInvoker)delegate
 			{
-				// Passing a folder path to Process.Start opens it in the shell.
-				Process.Start(this.progressManager.DestinationDirectory);
-			}
+				this.btnNext.Enabled = true;
+				this.btnCancel.Text = "Close";
+
+				if (MessageBox.Show(this, "Successfully resized " + this.progressManager.ResizedImages.Count.ToString() + " images. Would you like to open the folder where the images are located?", "Resize Successful", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
+				{
+					// Passing a folder path to Process.Start opens it in the shell.
+					Process.Start(this.progressManager.DestinationDirectory);
+				}
+			});
+		}
+
+		/// <summary>
+		/// Shows the current image status and advances its progress bar. The worker thread hands
+		/// each change of the page's controls to the thread that made them, as Mono's controls
+		/// are not safe to change from another thread.
+		/// </summary>
+		private void ShowStatus(string status)
+		{
+			this.Invoke((MethodInvoker)delegate
+			{
+				this.lblCurrentStatus.Text = status;
+				this.pbCurrentStatus.Value++;
+			});
 		}
 
 		/// <summary>
@@ -324,8 +344,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			int destinationY = 0;
 
 			//Updte the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 13%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 13%");
 			float ratio=0;
 			float ratioX=0;
 			float ratioY=0;
@@ -349,24 +368,21 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			}
 
 			//Update the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 20%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 20%");
 
 			// Truncates, so the drawn area can be a pixel short of the centred gap.
 			int destinationWidth = (int)(sourceWidth * ratio);
 			int destinationHeight = (int)(sourceHeight * ratio);
 
 			//Update the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 27%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 27%");
 
 
 			//Create a new bitmap object to be the new image.
 			Bitmap bmPhoto = new Bitmap(desiredWidth, desiredHeight, PixelFormat.Format24bppRgb);
 			
 			//Update the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 33%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 33%");
 			
 
 			// Copies the source DPI so the output carries the same resolution metadata. A source
@@ -375,33 +391,28 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				bmPhoto.SetResolution(image.HorizontalResolution, image.VerticalResolution);
 
 			//Update the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 40%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 40%");
 
 			Graphics graphics = Graphics.FromImage(bmPhoto);
 			//Update the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 47%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 47%");
 
 			// The bands the scaled picture does not cover keep this clear colour.
 			graphics.Clear(Color.Empty);
 			graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 
 			//Update the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 53%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 53%");
 
 			//Actually stretch the bitmap onto the image holder
 
 			graphics.DrawImage(image, new Rectangle(destinationX, destinationY, destinationWidth, destinationHeight), new Rectangle(sourceX, sourceY, sourceWidth, sourceHeight), GraphicsUnit.Pixel);
 
 			//Update the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 60%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 60%");
 			graphics.Dispose();
 			//Update the progeress bar
-			this.lblCurrentStatus.Text = "Current Image Status: 67%";
-			this.pbCurrentStatus.Value++;
+			this.ShowStatus("Current Image Status: 67%");
 
 			return bmPhoto;
 		}
