@@ -292,6 +292,16 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					});
 				}
 			}
+			catch(Exception ex) when (!(ex is ThreadAbortException))
+			{
+				// An image that cannot be read or saved ends the run with its reason; closing the
+				// window still ends the thread.
+				this.Invoke((MethodInvoker)delegate
+				{
+					MessageBox.Show(this, "Could not resize " + this.lblCurrentlyResizing.Text + ". " + ex.Message, "Resize Failed", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				});
+				return;
+			}
 			catch
 			{
 				throw;

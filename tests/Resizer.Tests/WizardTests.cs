@@ -269,6 +269,15 @@ namespace pelbeDex.Apps.Resizer.Tests
 				Assert.Equal(Color.Blue.ToArgb(), tall.GetPixel(160, 120).ToArgb());
 				Assert.Equal(Color.Black.ToArgb(), tall.GetPixel(60, 120).ToArgb());
 			}
+
+			// A destination gone by the Finish step ends the run with its reason, not the program
+			this.Click("btnNext");
+			this.StepTwo(2);
+			this.Click("btnNext");
+			Directory.Delete(this.destination, true);
+			this.Click("btnNext");
+			WaitFor(() => this.LastCaption() == "Resize Failed");
+			Assert.False(this.Find<Button>("btnNext").Enabled);
 		}
 
 		[Fact]
