@@ -273,9 +273,9 @@ namespace pelbeDex.Apps.Resizer.UserControls
 							item.ImageIndex = imageIndex;
 						});
 					}
-					catch(OutOfMemoryException) 
+					catch(Exception ex) when (!(ex is ThreadAbortException))
 					{
-						// Remove broken images from the list.
+						// Remove broken images, and those that can no longer be read, from the list.
 						this.Invoke((MethodInvoker)delegate { this.lvImages.Items.Remove(item); });
 					}
 					catch
@@ -341,6 +341,8 @@ namespace pelbeDex.Apps.Resizer.UserControls
 
 			//Boolean to determine if we have found images or not
 			bool imagesFound =false;
+			// A source folder that cannot be read shows its reason in place of this message.
+			string message = "No images were found in your source directory.";
 			try
 			{
 				// disable the buttons
@@ -381,9 +383,9 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					this.progressBar.Value++;
 				}
 			}
-			catch
+			catch(Exception ex)
 			{
-				throw;
+				message = ex.Message;
 			}
 			finally
 			{
@@ -405,7 +407,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					btnBack.Enabled = true;
 					btnNext.Enabled = false;
 					this.lblMessage.Visible = false;
-					MessageBox.Show(this, "No images were found in your source directory.", "No Images Found", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					MessageBox.Show(this, message, "No Images Found", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 			}
 		}

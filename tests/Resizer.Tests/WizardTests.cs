@@ -158,6 +158,9 @@ namespace pelbeDex.Apps.Resizer.Tests
 			this.MakeImage("d.bmp", 40, 30, Color.Red, ImageFormat.Bmp);
 			this.MakeImage("e.png", 40, 30, Color.Red, ImageFormat.Png);
 			this.MakeImage("f.tiff", 40, 30, Color.Red, ImageFormat.Tiff);
+			// A half-written picture cannot be read, so it is dropped from the list
+			byte[] png = File.ReadAllBytes(Path.Combine(this.source, "e.png"));
+			File.WriteAllBytes(Path.Combine(this.source, "g.png"), png.Take(png.Length - 40).ToArray());
 			File.WriteAllBytes(Path.Combine(this.source, "empty.png"), new byte[0]);
 			File.WriteAllText(Path.Combine(this.source, "notes.txt"), "not an image");
 			this.Start();
@@ -193,6 +196,16 @@ namespace pelbeDex.Apps.Resizer.Tests
 			WaitFor(() => this.Find<Button>("btnBack").Enabled);
 			Assert.False(this.Find<Button>("btnNext").Enabled);
 			Assert.Empty(this.Find<ListView>("lvImages").Items);
+
+			// A source folder gone before the scan reads it: the box gives the reason
+			this.Click("btnBack");
+			int before = this.answerer.Captions.Length;
+			this.Find<Button>("btnNext").PerformClick();
+			Directory.Delete(this.source, true);
+			WaitFor(() => this.answerer.Captions.Length > before && this.Find<Button>("btnBack").Enabled);
+			Assert.Equal("No Images Found", this.LastCaption());
+			Assert.Contains(this.source, this.answerer.Texts.Last());
+			Assert.False(this.Find<Button>("btnNext").Enabled);
 		}
 
 		[Fact]
