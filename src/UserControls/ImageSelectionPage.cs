@@ -171,6 +171,9 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		public override void StartStep(ResizerSettings progressManager)
 		{
 			this.progressManager = progressManager;
+			// Back and Next again can come while the thumbnails still load; the earlier thread
+			// ends here, so that it adds nothing to the new list or its progress bar.
+			this.AbortThreads();
 			imageList.Images.Clear();
 			// Index 0 must be this placeholder. New items are created with ImageIndex 0, and
 			// LoadImageList treats index 0 as "thumbnail not loaded yet", so the list is cleared

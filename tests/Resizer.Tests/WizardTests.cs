@@ -296,9 +296,14 @@ namespace pelbeDex.Apps.Resizer.Tests
 		[Fact]
 		public void BackShowsStepOneAsItWasLeftAndCancelCloses()
 		{
-			this.MakeImage("a.png", 40, 30, Color.Red, ImageFormat.Png);
+			for(int i = 0; i < 20; i++)
+				this.MakeImage("a" + i + ".png", 1600, 1200, Color.Red, ImageFormat.Png);
 			this.Start();
-			this.StepTwo(1);
+			// Back and Next again while the thumbnails are still loading
+			this.Folders(this.source, this.destination);
+			this.Click("btnNext");
+			this.Click("btnBack");
+			this.StepTwo(20);
 
 			this.Click("btnBack");
 			Assert.True(this.Showing("directorySelectionStep"));
