@@ -214,12 +214,13 @@ namespace pelbeDex.Apps.Resizer
 					// catch swallows it, and the method returns No.
 					getnew = sVersionNodeValue.Split('.');
 
-					string latest, current;
-					latest = getnew[0] + getnew[1] + getnew[2] + getnew[3];
-					current = args[1].ToString() + args[2].ToString()+ args[3].ToString()+ args[4].ToString();
+					// The versions are compared part by part, so 1.2.10.0 is older than 1.3.0.0.
+					Version latest, current;
+					latest = new Version(int.Parse(getnew[0]), int.Parse(getnew[1]), int.Parse(getnew[2]), int.Parse(getnew[3]));
+					current = new Version((int)args[1], (int)args[2], (int)args[3], (int)args[4]);
 
-					// A non-numeric part makes int.Parse throw, and the result is then No.
-					if(int.Parse(latest) > int.Parse(current))
+					// A non-numeric or negative part throws, and the result is then No.
+					if(latest > current)
 					{
 						// There is an available update, so stop application
 						// execution and return back and ask user to apply update

@@ -52,9 +52,14 @@ namespace pelbeDex.Apps.Resizer.Tests
 			Assert.Equal(DialogResult.OK, ResizerSettings.CheckForUpdates(true));
 			Assert.Equal("No Updates Available", this.answerer.Captions[1]);
 
+			// Older, though its digits run together make the larger number
+			this.Publish("0.99.0.0");
+			Assert.Equal(DialogResult.OK, ResizerSettings.CheckForUpdates(true));
+			Assert.Equal("No Updates Available", this.answerer.Captions[2]);
+
 			File.Delete(Path.Combine(this.folder, "files", "Resizer", "Resizerversion.xml"));
 			Assert.Equal(DialogResult.No, ResizerSettings.CheckForUpdates(true));
-			Assert.Equal(2, this.answerer.Captions.Length);
+			Assert.Equal(3, this.answerer.Captions.Length);
 		}
 	}
 }
