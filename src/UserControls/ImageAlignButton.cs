@@ -93,8 +93,8 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		}
 
 		/// <summary>
-		/// Bitmaps larger than the button may be replaced with scaled copies inside the caller's
-		/// array.
+		/// Bitmaps larger than the button, or then of another size than the first, may be replaced
+		/// with scaled copies inside the caller's array.
 		/// </summary>
 		public void SetImage(Bitmap[] images, ButtonImageSide aligned, int left, int top, int right, int bottom)
 		{
@@ -190,6 +190,9 @@ namespace pelbeDex.Apps.Resizer.UserControls
 
 				for (int j=0; j <images.Length;j++)
 				{
+					// A state image of another size is scaled to the list's size, so the copy below
+					// reads and writes the same area.
+					if (images[j].Size != il.ImageSize) images[j] = new Bitmap(images[j], il.ImageSize);
 					il.Images.Add(images[j]);
 					// Modify the Alpha channel on the new image to make it blend nicely
 					// with the button
