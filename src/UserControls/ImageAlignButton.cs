@@ -231,6 +231,9 @@ namespace pelbeDex.Apps.Resizer.UserControls
 						bmp.UnlockBits(dstData);
 						images[j].UnlockBits(srcData);
 					}
+					// The indexer gave a copy, so the copy with the alpha replaces the list's image.
+					il.Images[il.Images.Count-1] = bmp;
+					bmp.Dispose();
 				}
 			}
 			return il;
