@@ -182,6 +182,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 						Graphics g = Graphics.FromImage(newImg);
 						g.InterpolationMode= System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
 						g.DrawImage(images[i],0,0,w2,h2);
+						g.Dispose();
 						images[i]=newImg;
 					}
 				}
