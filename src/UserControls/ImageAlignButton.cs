@@ -93,8 +93,8 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		}
 
 		/// <summary>
-		/// Bitmaps larger than the button, or then of another size than the first, may be replaced
-		/// with scaled copies inside the caller's array.
+		/// Bitmaps larger than the button, and any of another size than the first after that, may be
+		/// replaced with scaled copies inside the caller's array.
 		/// </summary>
 		public void SetImage(Bitmap[] images, ButtonImageSide aligned, int left, int top, int right, int bottom)
 		{
