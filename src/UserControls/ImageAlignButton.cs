@@ -104,7 +104,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				DllVersionInfo ver= new DllVersionInfo();
 				ver.Size = Marshal.SizeOf(typeof(DllVersionInfo));
 				GetCommonControlDLLVersion(ref  ver); 
-				commonControlsVersion= (int) ver.MajorVersion;
+				commonControlsVersion= ver.MajorVersion;
 			}
 
 			// Common controls version 6 and later can draw an image list on a themed button; other
@@ -128,10 +128,10 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				// Storing the list in the ImageList property keeps a reference to it, so the
 				// handle sent below stays valid.
 				ImageList = CreateImageList(images);
-				lp.ImageListHandle = (IntPtr) ImageList.Handle;
+				lp.ImageListHandle = ImageList.Handle;
 
 				// Set the image list
-				SendMessage(Handle, 0x1602, 0, ref lp);
+				SendMessage(Handle, BCM_SETIMAGELIST, 0, ref lp);
 			}
 			else
 			{
@@ -139,7 +139,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				// style is switched first.
 				FlatStyle = FlatStyle.Standard;
 				// Only the first image is used; an empty array leaves the current image in place.
-				if (images.Length >0) Image = (Image) images[0];
+				if (images.Length >0) Image = images[0];
 				switch (aligned)
 				{
 					case ButtonImageSide.Bottom: ImageAlign = ContentAlignment.BottomCenter; break;
