@@ -113,15 +113,15 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			{
 				// For windows XP we can render the image on the button directly and make use
 				// of the themes to render the button background.
-				ButtonMargin img = new ButtonMargin();
+				ButtonMargin margin = new ButtonMargin();
 
-				img.Left = left;
-				img.Top = top;
-				img.Right = right;
-				img.Bottom = bottom;
+				margin.Left = left;
+				margin.Top = top;
+				margin.Right = right;
+				margin.Bottom = bottom;
 
 				ButtonImageListInfo lp = new ButtonImageListInfo();
-				lp.Margin = img;
+				lp.Margin = margin;
 				// ButtonImageSide values 0 to 4 follow the native left, right, top, bottom, center
 				// alignment codes.
 				lp.Align = (int) aligned;
