@@ -23,7 +23,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		private Button		btnSelectAll;
 
 		private ImageList	imageList = null;
-		private ResizerSettings progressManager = null;
+		private ResizerSettings settings = null;
 		private Thread		threadIntializeControl = null;
 		private Thread		threadLoadImages = null;
 		private ArrayList	alImages = null;
@@ -167,10 +167,10 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// <summary>
 		/// Initializes the control by shoving the images into a ListView.
 		/// </summary>
-		/// <param name="progressManager">The settings.</param>
-		public override void StartStep(ResizerSettings progressManager)
+		/// <param name="settings">The settings.</param>
+		public override void StartStep(ResizerSettings settings)
 		{
-			this.progressManager = progressManager;
+			this.settings = settings;
 			// Back and Next again can come while the thumbnails still load; the earlier thread
 			// ends here, so that it adds nothing to the new list or its progress bar.
 			this.AbortThreads();
@@ -202,11 +202,11 @@ namespace pelbeDex.Apps.Resizer.UserControls
 			else
 			{
 				//Store Data
-				progressManager.ResizedImages.Clear(); 
+				settings.ResizedImages.Clear(); 
 				// Tag holds the full path set when the item was built; Text holds only the file
 				// name.
 				foreach(ListViewItem item in lvImages.CheckedItems)
-					progressManager.ResizedImages.Add((string)item.Tag);
+					settings.ResizedImages.Add((string)item.Tag);
 			}
 			return true;
 		}
@@ -356,7 +356,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				this.btnNext.Enabled = false;
 				this.lblMessage.Visible = true;
 				//Get a list of all the files in the source directory.
-				string[] files = Directory.GetFiles(this.progressManager.SourceDirectory);
+				string[] files = Directory.GetFiles(this.settings.SourceDirectory);
 				alImages = new ArrayList();
 				this.progressBar.Visible = true;
 				this.progressBar.Value = 0;

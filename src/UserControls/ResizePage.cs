@@ -19,7 +19,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// across runs on the same page.
 		/// </summary>
 		private int paramindex =0;
-		private ResizerSettings progressManager = null;
+		private ResizerSettings settings = null;
 		private Button btnNext = null;
 		private Button btnCancel = null;
 		private Thread threadResizeImages = null;
@@ -184,12 +184,12 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// <summary>
 		/// Saves the settings and starts resizing the images in a background thread.
 		/// </summary>
-		public override void StartStep(ResizerSettings progressManager)
+		public override void StartStep(ResizerSettings settings)
 		{
-			this.progressManager = progressManager;
+			this.settings = settings;
 			// Settings are saved before resizing starts, so they are kept even if resizing stops
 			// partway.
-			this.progressManager.SaveSettings();
+			this.settings.SaveSettings();
 
 			threadResizeImages = new Thread(new ThreadStart(threadResizeImages_DoWork));
 			threadResizeImages.Start();
@@ -208,12 +208,12 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				{
 					//Set up the information in the Overall Progress Bars to show progress.
 					pbOverallStatus.Minimum = 0;
-					pbOverallStatus.Maximum = progressManager.ResizedImages.Count;
+					pbOverallStatus.Maximum = settings.ResizedImages.Count;
 					pbOverallStatus.Value = 0;
-					this.lblOverallResizeStatus.Text = "Overall Image Status: 0 of " + this.progressManager.ResizedImages.Count.ToString();
+					this.lblOverallResizeStatus.Text = "Overall Image Status: 0 of " + this.settings.ResizedImages.Count.ToString();
 				});
 				//Go through the selected icons that were entered.
-				foreach(string fileName in this.progressManager.ResizedImages)
+				foreach(string fileName in this.settings.ResizedImages)
 				{
 					FileInfo fi = new FileInfo(fileName);
 					this.Invoke((MethodInvoker)delegate
@@ -233,7 +233,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					// Step 1 (7%). ScaleImage then takes steps 2 to 10 (13% to 67%) before control
 					// returns here.
 					this.ShowStatus("Current Image Status: 7%");
-					Image imgResized = ScaleImage(imgActual,this.progressManager.ResizeToSize.Width, this.progressManager.ResizeToSize.Height);
+					Image imgResized = ScaleImage(imgActual,this.settings.ResizeToSize.Width, this.settings.ResizeToSize.Height);
 					this.ShowStatus("Current Image Status: 73%");
 					imgActual.Dispose();
 					this.ShowStatus("Current Image Status: 80%");
@@ -266,19 +266,19 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					this.ShowStatus("Current Image Status: 87%");
 
 					//Write the file out to the destination directory
-					if (!String.IsNullOrEmpty(this.progressManager.NamingConvention))
+					if (!String.IsNullOrEmpty(this.settings.NamingConvention))
 					{
 						paramindex++;
 						// Names the output postfix-counter plus the original extension. For
 						// example, with postfix "x", the third saved "a.png" becomes "x-3.png" in
 						// the destination folder.
-						imgResized.Save(Path.Combine(this.progressManager.DestinationDirectory, this.progressManager.NamingConvention + "-" + this.paramindex.ToString() +  fi.Extension), imageFormat);
+						imgResized.Save(Path.Combine(this.settings.DestinationDirectory, this.settings.NamingConvention + "-" + this.paramindex.ToString() +  fi.Extension), imageFormat);
 					}
 					else
 					{
 						// Keeps the source file name, so a file of the same name in the
 						// destination is replaced.
-						imgResized.Save(Path.Combine(this.progressManager.DestinationDirectory, fi.Name), imageFormat);
+						imgResized.Save(Path.Combine(this.settings.DestinationDirectory, fi.Name), imageFormat);
 					}
 					this.ShowStatus("Current Image Status: 93%");
 
@@ -288,7 +288,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					this.Invoke((MethodInvoker)delegate
 					{
 						pbOverallStatus.Value++;
-						this.lblOverallResizeStatus.Text = "Overall Image Status: " + pbOverallStatus.Value.ToString() + " of " + this.progressManager.ResizedImages.Count.ToString();
+						this.lblOverallResizeStatus.Text = "Overall Image Status: " + pbOverallStatus.Value.ToString() + " of " + this.settings.ResizedImages.Count.ToString();
 					});
 				}
 			}
@@ -313,10 +313,10 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				this.btnNext.Enabled = true;
 				this.btnCancel.Text = "Close";
 
-				if (MessageBox.Show(this, "Successfully resized " + this.progressManager.ResizedImages.Count.ToString() + " images. Would you like to open the folder where the images are located?", "Resize Successful", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
+				if (MessageBox.Show(this, "Successfully resized " + this.settings.ResizedImages.Count.ToString() + " images. Would you like to open the folder where the images are located?", "Resize Successful", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
 				{
 					// Passing a folder path to Process.Start opens it in the shell.
-					Process.Start(this.progressManager.DestinationDirectory);
+					Process.Start(this.settings.DestinationDirectory);
 				}
 			});
 		}
