@@ -18,7 +18,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// Counter for appended-name outputs. It is not reset in StartStep, so numbering continues
 		/// across runs on the same page.
 		/// </summary>
-		private int paramindex =0;
+		private int conventionIndex =0;
 		private ResizerSettings settings = null;
 		private Button btnNext = null;
 		private Button btnCancel = null;
@@ -268,11 +268,11 @@ namespace pelbeDex.Apps.Resizer.UserControls
 					//Write the file out to the destination directory
 					if (!String.IsNullOrEmpty(this.settings.NamingConvention))
 					{
-						paramindex++;
-						// Names the output postfix-counter plus the original extension. For
-						// example, with postfix "x", the third saved "a.png" becomes "x-3.png" in
+						conventionIndex++;
+						// Names the output convention-counter plus the original extension. For
+						// example, with convention "x", the third saved "a.png" becomes "x-3.png" in
 						// the destination folder.
-						imgResized.Save(Path.Combine(this.settings.DestinationDirectory, this.settings.NamingConvention + "-" + this.paramindex.ToString() +  fi.Extension), imageFormat);
+						imgResized.Save(Path.Combine(this.settings.DestinationDirectory, this.settings.NamingConvention + "-" + this.conventionIndex.ToString() +  fi.Extension), imageFormat);
 					}
 					else
 					{
