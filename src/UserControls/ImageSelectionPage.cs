@@ -243,8 +243,8 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// Loads the Image list. Can only be called from the worker thread, which hands each change
 		/// of the controls to the thread that made them.
 		/// </summary>
-		/// <param name="imageLists">The list view items whose thumbnails are added to the image list control.</param>
-		private void LoadImageList(ArrayList imageLists)
+		/// <param name="items">The list view items whose thumbnails are added to the image list control.</param>
+		private void LoadImageList(ArrayList items)
 		{
 			// Color.Empty is passed as the mask colour for each thumbnail.
 			Color transparent = Color.Empty;
@@ -252,7 +252,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 
 			// Walks the items gathered by the scan (alImages), not lvImages.Items, so removing an
 			// item from the view does not disturb this loop.
-			foreach(ListViewItem item in imageLists)
+			foreach(ListViewItem item in items)
 			{
 				// Only load the image once.
 				if(item.ImageIndex == 0)
