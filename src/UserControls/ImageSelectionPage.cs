@@ -246,10 +246,6 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		/// <param name="items">The list view items whose thumbnails are added to the image list control.</param>
 		private void LoadImageList(ArrayList items)
 		{
-			// Color.Empty is passed as the mask colour for each thumbnail.
-			Color transparent = Color.Empty;
-			int imageIndex;
-
 			// Walks the items gathered by the scan (alImages), not lvImages.Items, so removing an
 			// item from the view does not disturb this loop.
 			foreach(ListViewItem item in items)
@@ -259,21 +255,16 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				{
 					try
 					{
-						// Initialize
-						imageIndex = 0;
-		
 						// Load the image
 						Image image = Image.FromFile((string)item.Tag);
 						// The list and its images are changed on the thread that made them.
 						this.Invoke((MethodInvoker)delegate
 						{
+							// Color.Empty is passed as the mask colour for each thumbnail.
 							// The image list keeps its own copy scaled to its 80x60 ImageSize, which
 							// is why the decoded source can be disposed right after.
-							imageIndex = this.imageList.Images.Add(image, transparent);
+							item.ImageIndex = this.imageList.Images.Add(image, Color.Empty);
 							image.Dispose();
-		
-							// Store the image index
-							item.ImageIndex = imageIndex;
 						});
 					}
 					catch(Exception ex) when (!(ex is ThreadAbortException))
