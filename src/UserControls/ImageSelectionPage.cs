@@ -272,10 +272,6 @@ namespace pelbeDex.Apps.Resizer.UserControls
 						// Remove broken images, and those that can no longer be read, from the list.
 						this.Invoke((MethodInvoker)delegate { this.lvImages.Items.Remove(item); });
 					}
-					catch
-					{
-						throw;
-					}
 				}
 
 				// Increment the progress bar.

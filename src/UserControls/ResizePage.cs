@@ -302,10 +302,6 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				});
 				return;
 			}
-			catch
-			{
-				throw;
-			}
 			// Reached only when every image was saved. A thrown exception skips enabling Next and
 			// the success prompt.
 			this.Invoke((MethodInvoker)delegate
