@@ -206,7 +206,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 				// Tag holds the full path set when the item was built; Text holds only the file
 				// name.
 				foreach(ListViewItem item in lvImages.CheckedItems)
-					settings.ResizedImages.Add((string)item.Tag);
+					settings.ResizedImages.Add(item.Tag);
 			}
 			return true;
 		}
