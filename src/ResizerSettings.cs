@@ -164,14 +164,8 @@ namespace pelbeDex.Apps.Resizer
 			string sUpdateUrlNodeValue = "";
 
 			// Get the current application file version
-			string sRegisterVersion;
 			Version appversion;
-			object[] args = new object[5];
-			// The file description and the assembly version parts are packed into args; only
-			// indices 1 to 4 are used below.
-			sRegisterVersion = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).FileDescription;
 			appversion = ResizerSettings.AppVersion;
-			args = new object[5] {sRegisterVersion, appversion.Major, appversion.Minor, appversion.Build, appversion.Revision};
 
 			// Time to load the xml document
 			try
@@ -215,12 +209,11 @@ namespace pelbeDex.Apps.Resizer
 					getnew = sVersionNodeValue.Split('.');
 
 					// The versions are compared part by part, so 1.2.10.0 is older than 1.3.0.0.
-					Version latest, current;
+					Version latest;
 					latest = new Version(int.Parse(getnew[0]), int.Parse(getnew[1]), int.Parse(getnew[2]), int.Parse(getnew[3]));
-					current = new Version((int)args[1], (int)args[2], (int)args[3], (int)args[4]);
 
 					// A non-numeric or negative part throws, and the result is then No.
-					if(latest > current)
+					if(latest > appversion)
 					{
 						// There is an available update, so stop application
 						// execution and return back and ask user to apply update
