@@ -15,7 +15,7 @@ namespace pelbeDex.Apps.Resizer.UserControls
 		private System.Windows.Forms.Label label2;
 		private pelbeDex.Apps.Resizer.UserControls.ImageAlignButton btnChooseSourceDirectory;
 		private pelbeDex.Apps.Resizer.UserControls.ImageAlignButton btnChooseDestinationDirectory;
-          /// Required designer variable.
+		/// Required designer variable.
 		private System.ComponentModel.IContainer components = null;
 		
 		/// <summary>

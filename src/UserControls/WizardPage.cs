@@ -10,11 +10,11 @@ namespace pelbeDex.Apps.Resizer.UserControls
 	/// </summary>
 	public class WizardPage : System.Windows.Forms.UserControl
 	{
-	private System.Windows.Forms.PictureBox pictureBox1;
-	private System.Windows.Forms.Panel panel1;
-	private System.Windows.Forms.Label lblTitle;
-	private System.Windows.Forms.Label lblDescription;
-	   /// Required designer variable.
+		private System.Windows.Forms.PictureBox pictureBox1;
+		private System.Windows.Forms.Panel panel1;
+		private System.Windows.Forms.Label lblTitle;
+		private System.Windows.Forms.Label lblDescription;
+		/// Required designer variable.
 		private System.ComponentModel.Container components = null;
 		
 		public WizardPage()
